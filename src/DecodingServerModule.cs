@@ -25,7 +25,6 @@ internal class DecodingServerModule : Module
 		serviceRegistrator
 			.RegisterService<Alarus.ClientServer.ICameraStreamsInfoService, Alarus.ClientServer.EmptyCameraStreamsInfoService>();
 		// One reader instance is shared by every consumer of ISingleServerConfigReader.
-		var config = new SingleServerConfigReader();
-		serviceRegistrator.RegisterInstance<ISingleServerConfigReader>(config);
+		serviceRegistrator.RegisterInstance<ISingleServerConfigReader>(new SingleServerConfigReader());
 	}
 }
